@@ -1,0 +1,10 @@
+namespace PocketPazaak.PazaakGame
+{
+	/// <summary>
+	/// Implemented by cards whose value can change.
+	/// </summary>
+	public interface IValueChangable
+	{
+		void changeValue();
+	}
+}
