@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Threading;
 using System.Collections.Generic;
 
-using PocketPazaak.Resource;
 using PocketPazaak.PazaakGame;
 
 namespace PocketPazaak
