@@ -29,14 +29,15 @@ namespace PocketPazaak.PazaakGame {
 		}
 
 		/// <summary>
-		/// Draws with replacement, so the same card can appear more than once.
+		/// Draws with replacement, so the same card can appear more than once, each time as a
+		/// clone of its own.
 		/// </summary>
 		private static PlayerCard[] RandomCards(int level, int count) {
 			List<PlayerCard> questionableCards = PlayerCardFactory.Instance.GetCardsByLevel(level);
 			PlayerCard[] cards = new PlayerCard[count];
 			for (int i = 0; i < count; i++) {
 				int index = rand.Next(questionableCards.Count);
-				cards[i] = (PlayerCard)questionableCards[index];
+				cards[i] = (PlayerCard)questionableCards[index].Clone();
 			}
 
 			return cards;
