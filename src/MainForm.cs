@@ -515,7 +515,7 @@ namespace PocketPazaak
                 UPDOWN_X0 = 690;
                 UPDOWN_Y0 = 638;
                 UPDOWN_W = 134;
-                UPDOWN_H = BUTTON_H;
+                UPDOWN_H = 46;
 
                 BUTTON_NEXT_TURN_X0 = 256;
                 BUTTON_NEXT_TURN_Y0 = 470;
@@ -618,7 +618,7 @@ namespace PocketPazaak
                 UPDOWN_X0 = 345;
                 UPDOWN_Y0 = 319;
                 UPDOWN_W = 67;
-                UPDOWN_H = BUTTON_H;
+                UPDOWN_H = 23;
 
                 BUTTON_NEXT_TURN_X0 = 128;
                 BUTTON_NEXT_TURN_Y0 = 235;
@@ -1424,7 +1424,6 @@ namespace PocketPazaak
         private void miCustomGame_Click(object sender, System.EventArgs e)
 		{
 			using (CustomGameDialog dialog = new CustomGameDialog(this, profile.Locale)) {
-				InCantina = false;
 				dialog.PlayerChoice = profile.CustomGamePlayer.Choice;
 				dialog.PlayerLevel = profile.CustomGamePlayer.Level;
 				dialog.PlayerDeck = profile.CustomGamePlayer.Sidedeck;
@@ -1433,6 +1432,9 @@ namespace PocketPazaak
 				dialog.OpponentDeck = profile.CustomGameOpponent.Sidedeck;
 				
 				if (DialogResult.OK == dialog.ShowDialog()) {
+					// As in miQuickGame_Click, the buttons are rebuilt only for the new game, so a
+					// cancelled dialog leaves the running game's buttons as they were.
+					InCantina = false;
 					PlayerCard[] playerHand;
 
 					switch (dialog.PlayerChoice) {

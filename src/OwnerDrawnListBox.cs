@@ -121,7 +121,7 @@ namespace PocketPazaak
 				}
 	
 			}
-			else {
+			else if (index < this.count) {
 				this.SelectedIndex = index;
 				this.Refresh();
 			}
@@ -207,7 +207,7 @@ namespace PocketPazaak
 		protected override void OnKeyDown(KeyEventArgs e) {
 			switch (e.KeyCode) {
 				case Keys.Down:
-					if (this.SelectedIndex < this.vs.Maximum) {
+					if (this.SelectedIndex < this.count - 1) {
 						this.EnsureVisible(++this.SelectedIndex);
 						this.Refresh();
 					}
@@ -219,7 +219,7 @@ namespace PocketPazaak
 					}
 					break;
 				case Keys.Next:
-					this.SelectedIndex = Math.Min(this.vs.Maximum, this.SelectedIndex + this.DrawCount);
+					this.SelectedIndex = Math.Min(this.count - 1, this.SelectedIndex + this.DrawCount);
 					this.EnsureVisible(this.SelectedIndex);
 					this.Refresh();
 					break;
@@ -279,6 +279,9 @@ namespace PocketPazaak
 				int maxVisible;
 				maxVisible = base.ClientSize.Height / ItemHeight;
 				this.vs.Bounds = new Rectangle((ClientSize.Width - SCROLL_WIDTH), 0, SCROLL_WIDTH, ClientSize.Height);
+				if (this.offScreen != null) {
+					this.offScreen.Dispose();
+				}
 				if (this.count > maxVisible) {
 					this.vs.Visible = true;
 					this.vs.LargeChange = maxVisible;

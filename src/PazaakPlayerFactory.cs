@@ -7,7 +7,7 @@ namespace PocketPazaak {
 		/// Each call builds a new player with a random ten-card level-1 side deck.
 		/// </summary>
 		public static PazaakPlayer GetPlayer(string name) {
-			PazaakPlayer player = new PazaakPlayer("Garouk", 0);
+			PazaakPlayer player = new PazaakPlayer(name, 0);
 			player.Deck = PazaakGame.SideDeck.Random("Random", 1);
 			player.MinWager = 100;
 			player.MaxWager = 10000;

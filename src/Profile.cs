@@ -97,8 +97,9 @@ namespace PocketPazaak {
 		/// wrong type or unparsable, so one bad value discards every saved setting.
 		/// </summary>
 		public static Profile Load(string name) {
+			RegistryKey key = null;
 			try {
-				RegistryKey key = Registry.CurrentUser.OpenSubKey(SAVE_KEY + @"\" + name);
+				key = Registry.CurrentUser.OpenSubKey(SAVE_KEY + @"\" + name);
 
 				// Thrown only to reach the catch below and fall back to defaults.
 				if (key == null)
@@ -130,6 +131,9 @@ namespace PocketPazaak {
 				return p;
 			} catch (Exception) {
 				return new Profile(name);
+			} finally {
+				if (key != null)
+					key.Close();
 			}
 		}
 
@@ -159,8 +163,9 @@ namespace PocketPazaak {
 		/// signal to the caller.
 		/// </summary>
 		public void Save() {
+			RegistryKey key = null;
 			try {
-				RegistryKey key = Registry.CurrentUser.CreateSubKey(SAVE_KEY + @"\" + name);
+				key = Registry.CurrentUser.CreateSubKey(SAVE_KEY + @"\" + name);
 
 				key.SetValue(SAVE_QUICK_DECK, QuickGameSidedeck.ToString(), RegistryValueKind.String);
 				key.SetValue(SAVE_CUSTOM_PLAYER_CHOICE, CustomGamePlayer.Choice.ToString(), RegistryValueKind.String);
@@ -178,7 +183,12 @@ namespace PocketPazaak {
 				key.SetValue(SAVE_PROGRESS_CREDITS, Credits);
 				key.SetValue(SAVE_PROGRESS_DECK, PlayDeck.ToString());
 				key.SetValue(SAVE_PROGRESS_AVAILABLE_CARDS, availableCardsToString());
-			} catch (Exception) { }
+			} catch (Exception) {
+			} finally {
+				// Closing the key also writes its values out at once.
+				if (key != null)
+					key.Close();
+			}
 		}
 
 		/// <summary>

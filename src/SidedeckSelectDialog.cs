@@ -235,6 +235,13 @@ namespace PocketPazaak
 				{
 					components.Dispose();
 				}
+				// The drawing buffer exists once the dialog has been painted.
+				if (initialized)
+				{
+					gImg.Dispose();
+					bImg.Dispose();
+					margentaTransparent.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}

@@ -47,6 +47,11 @@ namespace PocketPazaak
 		#region Constructors
 		private byte[] m_soundBytes;
 		private string m_fileName;
+		/// <summary>
+		/// The bytes the device plays from. An asynchronous sound reads them after Play returns,
+		/// so they stay pinned until the next sound takes their place.
+		/// </summary>
+		private static GCHandle m_playingBytes;
 
 		[DllImport("coredll.dll", EntryPoint="waveOutSetVolume", SetLastError=true)]
 		public static extern int waveOutSetVolume(System.IntPtr device, int volume);
@@ -86,7 +91,14 @@ namespace PocketPazaak
 			if (m_fileName != null)
 				WCE_PlaySound(m_fileName, System.IntPtr.Zero, (int) Flags.SND_ASYNC | (int)Flags.SND_FILENAME);
 			else
+			{
+				GCHandle pinned = GCHandle.Alloc(m_soundBytes, GCHandleType.Pinned);
 				WCE_PlaySoundBytes(m_soundBytes, System.IntPtr.Zero, (int) Sound.Flags.SND_ASYNC | (int) Sound.Flags.SND_MEMORY);
+				// The new sound has stopped the one before, so its bytes may go.
+				if (m_playingBytes.IsAllocated)
+					m_playingBytes.Free();
+				m_playingBytes = pinned;
+			}
 		}
 		#endregion
 

@@ -36,7 +36,9 @@ namespace PocketPazaak
 		protected override void OnPaint(PaintEventArgs e) 
 		{
 			Graphics g = Graphics.FromImage(this.OffScreen);
-			g.FillRectangle(new SolidBrush(this.BackColor), ClientRectangle);
+			using (SolidBrush backBrush = new SolidBrush(this.BackColor)) {
+				g.FillRectangle(backBrush, ClientRectangle);
+			}
 			int y = 0;
 			lastColor = this.BackColor;
 			for (int i = this.VScrollBar.Value; i < this.VScrollBar.Value + this.DrawCount; i++) {
@@ -68,7 +70,9 @@ namespace PocketPazaak
 				}
 				y += this.ItemHeight;
 			}
-			g.DrawRectangle(new Pen(Color.Black), 0, 0, this.ClientSize.Width-1, this.ClientSize.Height-1);
+			using (Pen borderPen = new Pen(Color.Black)) {
+				g.DrawRectangle(borderPen, 0, 0, this.ClientSize.Width-1, this.ClientSize.Height-1);
+			}
 			e.Graphics.DrawImage(this.OffScreen, 0, 0);
 			g.Dispose();
 		}			

@@ -106,7 +106,7 @@ namespace PocketPazaak.Tests {
 		}
 
 		[Fact]
-		public void CustomGameDialogGivesBackWhatItWasSetTo() {
+		public void CustomGameDialogGivesBackWhatItWasSetToAndCancelKeepsTheMatchGoing() {
 			MainForm form = new MainForm();
 			CustomGameDialog dialog = new CustomGameDialog(form, Locale.Get("en"));
 			SideDeck deck = SideDeck.FromString("{+1} {+2} {+3} {+4} {+5} {+6} {-1} {-2} {-3} {-4}");
@@ -134,6 +134,16 @@ namespace PocketPazaak.Tests {
 
 			Assert.Equal(1, this.messagesClosed);
 			Assert.Equal(DialogResult.None, dialog.DialogResult);
+
+			Game game = StartGame(form, new Game(new ScriptedDeck(3, 5, 4), new PlayerCard[4], new PlayerCard[4], true));
+			timer.Start();
+			Call(form, typeof(MainForm), "miCustomGame_Click", form, EventArgs.Empty);
+			timer.Stop();
+			Assert.Equal(2, this.messagesClosed);
+
+			Click(form, 130, 237);
+			Assert.True(game.IsHumanTurn);
+			Assert.Equal(2, game.Human.TableSize);
 		}
 
 		private void CloseMessage(object sender, EventArgs e) {
@@ -233,6 +243,21 @@ namespace PocketPazaak.Tests {
 			Assert.Equal("About", dialog.Text);
 			dialog.Menu.MenuItems[0].PerformClick();
 			Assert.Equal(DialogResult.OK, dialog.DialogResult);
+		}
+
+		[Fact]
+		public void CantinaListSelectsNoRowPastItsLast() {
+			MainForm form = new MainForm();
+			OwnerDrawnListBox list = (OwnerDrawnListBox)typeof(MainForm).GetField("cantinaPlayersListBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+			Click(list, 10, 140);
+			Assert.Equal(2, list.SelectedIndex);
+			Click(list, 10, 150);
+			Assert.Equal(2, list.SelectedIndex);
+			Call(list, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Down));
+			Assert.Equal(2, list.SelectedIndex);
+			Call(list, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Next));
+			Assert.Equal(2, list.SelectedIndex);
 		}
 
 		private static MenuItem LanguageMenu(MainForm form) {

@@ -451,7 +451,7 @@ namespace PocketPazaak.PazaakGame {
 						}
 					}
 					else {
-						int failPercentage = this.getFailPercentage(availablePlays[0].Score);
+						int failPercentage = this.getFailPercentage(availablePlays[0].Score, availablePlays[0].Index);
 						if ((availablePlays[0].Score == 20 || availablePlays[0].Score > 18 && HandSize > oppositePlayer.HandSize && failPercentage > 50)) {
 							if (this.hand[availablePlays[0].Index].Level < 6) {
 								playInfo = availablePlays[0];

@@ -105,6 +105,7 @@ namespace PocketPazaak.PazaakGame {
 		public bool AddCard(PlayerCard card) {
 			if (cards.Count < 10) {
 				cards.Add(card);
+				return true;
 			}
 			return false;
 		}
