@@ -477,7 +477,7 @@ namespace PocketPazaak
                 CONTROL_SIGN_X0 = 586;
                 CONTROL_SIGN_Y0 = 564;
                 CONTROL_W = CARD_W;
-                CONTROL_H = WAGER_STEP*2;
+                CONTROL_H = 20;
 
                 HUMAN_TABLE_X0 = 22;
                 HUMAN_TABLE_Y0 = 56;
@@ -488,12 +488,12 @@ namespace PocketPazaak
                 // Here TABLE_CARD_W is 66 and TABLE_CARD_H is 78, the step between cards on the
                 // table.
                 TABLE_CARD_W = CARD_W + 8;
-                TABLE_CARD_H = CARD_H + WAGER_STEP;
+                TABLE_CARD_H = CARD_H + 10;
 
                 CARD_CONTROL_DY = CARD_H + 8;
                 // Half a card wide, 29 pixels here and 14 at 96 dpi, because of integer division.
                 CARD_CONTROL_W = CARD_W / 2;
-                CARD_CONTROL_H = WAGER_STEP * 2;
+                CARD_CONTROL_H = 20;
 
                 INDICATOR_ENABLED_X0 = 584;
                 INDICATOR_ENABLED_Y0 = 588;
@@ -583,7 +583,7 @@ namespace PocketPazaak
                 CONTROL_SIGN_X0 = 293;
                 CONTROL_SIGN_Y0 = 282;
                 CONTROL_W = CARD_W;
-                CONTROL_H = WAGER_STEP;
+                CONTROL_H = 10;
 
                 HUMAN_TABLE_X0 = 11;
                 HUMAN_TABLE_Y0 = 28;
@@ -596,7 +596,7 @@ namespace PocketPazaak
 
                 CARD_CONTROL_DY = CARD_H + 4;
                 CARD_CONTROL_W = CARD_W / 2;
-                CARD_CONTROL_H = WAGER_STEP;
+                CARD_CONTROL_H = 10;
 
                 INDICATOR_ENABLED_X0 = 292;
                 INDICATOR_ENABLED_Y0 = 294;
@@ -922,8 +922,8 @@ namespace PocketPazaak
             int portraitsIndex = player.PortraitId;
             // The portraits form a grid in the table image, 10 per row. For example, PortraitId 23
             // gives row 2, column 3.
-            int row = portraitsIndex / WAGER_STEP;
-            int col = portraitsIndex - row * WAGER_STEP;
+            int row = portraitsIndex / 10;
+            int col = portraitsIndex - row * 10;
             g.DrawImage(tableBitmap, rect.Left + 2, rect.Top + 2, new Rectangle(PORTRAITS_X0 + col * PORTRAIT_W, PORTRAITS_Y0 + row * PORTRAIT_H, PORTRAIT_W, PORTRAIT_H), GraphicsUnit.Pixel);
             using (Font font = new Font("Tahoma", 8, FontStyle.Bold)) {
                 using (Brush textBrush = new SolidBrush(textColor)) {
@@ -1161,9 +1161,9 @@ namespace PocketPazaak
         /// <summary>Отображение карты комьютера</summary>        
         public void drawComputerHandCard(Graphics g, PlayerCard c, int x, int y)
         {
-			// Every computer card is drawn with the same sprite, at column WAGER_STEP and row 6,
+			// Every computer card is drawn with the same sprite, at column 10 and row 6,
 			// whatever the card. The computer's card values are therefore not shown.
-			g.DrawImage(tableBitmap, new Rectangle(x, y, CARD_W, CARD_H), CARDS_X0 + CARD_W*WAGER_STEP, CARDS_Y0 + CARD_H*6, CARD_W, CARD_H, GraphicsUnit.Pixel, margentaTransparent);
+			g.DrawImage(tableBitmap, new Rectangle(x, y, CARD_W, CARD_H), CARDS_X0 + CARD_W*10, CARDS_Y0 + CARD_H*6, CARD_W, CARD_H, GraphicsUnit.Pixel, margentaTransparent);
 		}
 		
         /// <summary>Возможность выхода из игры</summary>
