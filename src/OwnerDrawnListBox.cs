@@ -143,7 +143,7 @@ namespace PocketPazaak
 
 		public void GoBack() {
 			if (this.history.Count > 0) {
-				this.SelectedIndex = (int)this.history.Pop();
+				this.SelectedIndex = this.history.Pop();
 				this.EnsureVisible(this.SelectedIndex);
 			}
 		}

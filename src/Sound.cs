@@ -124,9 +124,8 @@ namespace PocketPazaak
 			{
 				int vol = 0;
 				waveOutGetVolume(IntPtr.Zero, ref vol);
-				int vol2 = vol;
 
-				switch (vol2)
+				switch (vol)
 				{
 					case (int) Sound.Volumes.OFF:
 						return Sound.Volumes.OFF;

@@ -64,7 +64,7 @@ namespace PocketPazaak
 					}
 					finally {
 						if (sb != null) {
-							((IDisposable) sb).Dispose();
+							sb.Dispose();
 						}
 					}
 				}

@@ -53,8 +53,8 @@ namespace PocketPazaak.PazaakGame {
 
 				// Every value still left is equally likely, however many copies of it remain.
 				int index = rand.Next(cardsValues.Count);
-				int value = (int)cardsValues[index];
-				int count = (int)cardsCounts[value];
+				int value = cardsValues[index];
+				int count = cardsCounts[value];
 
 				if (count > 1) {
 					cardsCounts[value] = count - 1;

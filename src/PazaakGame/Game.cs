@@ -190,7 +190,7 @@ namespace PocketPazaak.PazaakGame {
 		}
 		
 		private void drawCard() {
-			DrawCard card = (DrawCard) deck.GetNextCard();
+			DrawCard card = deck.GetNextCard();
 			turnPlayer.AddCard(card);
 			if (OnDrawCard != null) {
 				OnDrawCard(turnPlayer, card);

@@ -118,7 +118,7 @@ namespace PocketPazaak.PazaakGame {
 		/// </summary>
 		public void PlayCard(int index) {
 			if (index >= 0 && index < this.hand.Length && this.hand[index] != null) {
-				this.addCardToTable((Card)this.hand[index]);
+				this.addCardToTable(this.hand[index]);
 				this.hand[index] = null;
 				this.canPlayCard = false;
 			}
@@ -152,7 +152,7 @@ namespace PocketPazaak.PazaakGame {
 					}
 					else if (card is SpecialDCard) {
 						// Doubles the last table card, so the table must not be empty.
-						Card lastCard = (Card)table[table.Count-1];
+						Card lastCard = table[table.Count-1];
 						((SpecialDCard)card).playDouble(lastCard.Value);
 					}
 					else if (card is Special2n4Card) {
@@ -201,7 +201,7 @@ namespace PocketPazaak.PazaakGame {
 						if (card is SpecialCard) {	
 							
 							bool tieBroken;
-							int score = this.addCardToTable(this.CloneTable(), (Card)card.Clone(), out tieBroken);
+							int score = this.addCardToTable(this.CloneTable(), card.Clone(), out tieBroken);
 							if (score <= 20 && score != this.score) {
 								if (this.score > 20 || score > this.score) {
 									playInfos.Add(new PlayInfo(i, score, 0));

@@ -37,7 +37,7 @@ namespace PocketPazaak.PazaakGame {
 			PlayerCard[] cards = new PlayerCard[count];
 			for (int i = 0; i < count; i++) {
 				int index = rand.Next(questionableCards.Count);
-				cards[i] = (PlayerCard)questionableCards[index].Clone();
+				cards[i] = questionableCards[index].Clone();
 			}
 
 			return cards;
@@ -81,7 +81,7 @@ namespace PocketPazaak.PazaakGame {
 				List<PlayerCard> questionableCards = new List<PlayerCard>(cards);
 				for (int i = 0; i < 4; i++) {
 					int index = rand.Next(questionableCards.Count);
-					hand[i] = (PlayerCard)questionableCards[index].Clone();
+					hand[i] = questionableCards[index].Clone();
 					questionableCards.RemoveAt(index);
 				}
 
@@ -91,7 +91,7 @@ namespace PocketPazaak.PazaakGame {
 
 		public PlayerCard this[int index] {
 			get {
-				return (PlayerCard)cards[index];
+				return cards[index];
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace PocketPazaak.PazaakGame {
 			RemoveAll();
 
 			foreach (PlayerCard card in sidedeck) {
-				this.AddCard((PlayerCard)card.Clone());
+				this.AddCard(card.Clone());
 			}
 		}
 		
@@ -125,7 +125,7 @@ namespace PocketPazaak.PazaakGame {
 			RemoveAll();
 
 			foreach (PlayerCard card in cards) {
-				this.AddCard((PlayerCard)card.Clone());
+				this.AddCard(card.Clone());
 			}
 		}
 
