@@ -28,8 +28,8 @@ namespace PocketPazaak
 		protected override void OnPaint(PaintEventArgs e) {
 			// A height of 192 is twice the 96 design value. The coordinates passed below are then
 			// doubled, and the dialog paints the main form's table as its background.
-			bool isSmallScale = this.CurrentAutoScaleDimensions.Height == 192;
-			if (isSmallScale) {
+			bool isHighResolution = this.CurrentAutoScaleDimensions.Height == 192;
+			if (isHighResolution) {
 				this.mainForm.drawTable(e.Graphics, new Rectangle(960, 536, 480, 536));
 			}
 			else {

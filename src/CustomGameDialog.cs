@@ -442,7 +442,7 @@ namespace PocketPazaak
 			}
 		}
 
-		public PlayerChoice OpponenChoice
+		public PlayerChoice OpponentChoice
 		{
 			get
 			{
@@ -541,7 +541,7 @@ namespace PocketPazaak
 				return;
 			}
 
-			if (this.OpponenChoice == PocketPazaak.PlayerChoice.CUSTOM && this.opponentDeck.Count != 10)
+			if (this.OpponentChoice == PocketPazaak.PlayerChoice.CUSTOM && this.opponentDeck.Count != 10)
 			{
 				MessageBox.Show("You have to select opponent's sidedeck");
 				return;

@@ -1047,14 +1047,14 @@ namespace PocketPazaak
             drawTableCards(g, HUMAN_TABLE_X0, HUMAN_TABLE_Y0, human.Table);
             drawTableCards(g, COMPUTER_TABLE_X0, COMPUTER_TABLE_Y0, computer.Table);
 
-            using (Brush humanScoreBrush = new SolidBrush(Color.White))
-            using (Brush movePenaltyBrush = new SolidBrush(Color.Red))
+            using (Brush scoreBrush = new SolidBrush(Color.White))
+            using (Brush bustBrush = new SolidBrush(Color.Red))
             using (Brush standBrush = new SolidBrush(Color.Lime))
             {
                 // Over 20 takes precedence and shows red. Otherwise a standing player shows lime
                 // and any other score white.
-                gImg.DrawString(human.Score.ToString(), gothicFont8pt, human.Score > 20 ? movePenaltyBrush : human.IsStand ? standBrush : humanScoreBrush, HUMAN_SCORE_RECT, stringFormatCenterVH);
-                gImg.DrawString(computer.Score.ToString(), gothicFont8pt, computer.Score > 20 ? movePenaltyBrush : computer.IsStand ? standBrush : humanScoreBrush, COMPUTER_SCORE_RECT, stringFormatCenterVH);
+                gImg.DrawString(human.Score.ToString(), gothicFont8pt, human.Score > 20 ? bustBrush : human.IsStand ? standBrush : scoreBrush, HUMAN_SCORE_RECT, stringFormatCenterVH);
+                gImg.DrawString(computer.Score.ToString(), gothicFont8pt, computer.Score > 20 ? bustBrush : computer.IsStand ? standBrush : scoreBrush, COMPUTER_SCORE_RECT, stringFormatCenterVH);
             }
 
             drawSetWins(g, HUMAN_SET_WINS_X0, HUMAN_SET_WINS_Y0, human.SetWins);
@@ -1427,7 +1427,7 @@ namespace PocketPazaak
 				dialog.PlayerChoice = profile.CustomGamePlayer.Choice;
 				dialog.PlayerLevel = profile.CustomGamePlayer.Level;
 				dialog.PlayerDeck = profile.CustomGamePlayer.Sidedeck;
-				dialog.OpponenChoice = profile.CustomGameOpponent.Choice;
+				dialog.OpponentChoice = profile.CustomGameOpponent.Choice;
 				dialog.OpponentLevel = profile.CustomGameOpponent.Level;
 				dialog.OpponentDeck = profile.CustomGameOpponent.Sidedeck;
 				
@@ -1451,7 +1451,7 @@ namespace PocketPazaak
 					PlayerCard[] opponentHand;
 					int i;
 
-					switch (dialog.OpponenChoice) {
+					switch (dialog.OpponentChoice) {
 						case PlayerChoice.SAME_HAND:
 							opponentHand = new PlayerCard[playerHand.Length];
 							for (i = 0; i < playerHand.Length; i++) {
@@ -1482,7 +1482,7 @@ namespace PocketPazaak
 					}
 
 					profile.CustomGamePlayer.Choice = dialog.PlayerChoice;
-					profile.CustomGameOpponent.Choice = dialog.OpponenChoice;
+					profile.CustomGameOpponent.Choice = dialog.OpponentChoice;
 
 					game = new Game(Deck.GetSimpleDeck(), playerHand, opponentHand, true);
 					game.OpponentName = "G0-T0";

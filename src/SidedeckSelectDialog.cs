@@ -155,11 +155,11 @@ namespace PocketPazaak
 			{
 				// The side deck fills five columns of two. Index i goes to column i/2, in the
 				// upper slot when i is even, so index 3 sits at the bottom of column 1.
-				int col = i % 2;
-				int row = i / 2;
+				int row = i % 2;
+				int col = i / 2;
 				
-				int x = SIDEDECK_X0 + SIDEDECK_CARD_W * row;
-				int y = SIDEDECK_Y0 + SIDEDECK_CARD_H * col;
+				int x = SIDEDECK_X0 + SIDEDECK_CARD_W * col;
+				int y = SIDEDECK_Y0 + SIDEDECK_CARD_H * row;
 
 				mainForm.drawPlayerCard(g, sidedeckCards[i], x, y);
 			}
@@ -191,14 +191,14 @@ namespace PocketPazaak
 			}
 			else if (sidedeckRectangle.Contains(e.X, e.Y))
 			{
-				// Inverse of the drawing layout, giving index row * 2 + col.
-				int row = (e.X - SIDEDECK_X0) / SIDEDECK_CARD_W;
-				int col = (e.Y - SIDEDECK_Y0) / SIDEDECK_CARD_H;
+				// Inverse of the drawing layout, giving index col * 2 + row.
+				int col = (e.X - SIDEDECK_X0) / SIDEDECK_CARD_W;
+				int row = (e.Y - SIDEDECK_Y0) / SIDEDECK_CARD_H;
 
-				Rectangle cardRect = new Rectangle(SIDEDECK_X0 + row * SIDEDECK_CARD_W, SIDEDECK_Y0 + col * SIDEDECK_CARD_H, mainForm.CARD_W, mainForm.CARD_H);
+				Rectangle cardRect = new Rectangle(SIDEDECK_X0 + col * SIDEDECK_CARD_W, SIDEDECK_Y0 + row * SIDEDECK_CARD_H, mainForm.CARD_W, mainForm.CARD_H);
 				if (cardRect.Contains(e.X, e.Y))
 				{
-					sidedeckToSelect.RemoveCardAt(row * 2 + col);
+					sidedeckToSelect.RemoveCardAt(col * 2 + row);
 					invalidateSidedeck();
 				}
 			}
@@ -213,7 +213,7 @@ namespace PocketPazaak
 			Update();
 		}
 
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void miStart_Click(object sender, System.EventArgs e)
 		{
 			sidedeckToStore.AddCards(sidedeckToSelect);
 			DialogResult = DialogResult.OK;
@@ -268,7 +268,7 @@ namespace PocketPazaak
 			//
 			this.miStart.Enabled = false;
 			this.miStart.Text = "Select";
-			this.miStart.Click += new System.EventHandler(this.menuItem1_Click);
+			this.miStart.Click += new System.EventHandler(this.miStart_Click);
 			//
 			// miCancel
 			//

@@ -114,13 +114,13 @@ namespace PocketPazaak.Tests {
 			dialog.PlayerChoice = PlayerChoice.CUSTOM;
 			dialog.PlayerLevel = 1;
 			dialog.PlayerDeck = deck;
-			dialog.OpponenChoice = PlayerChoice.SAME_DECK;
+			dialog.OpponentChoice = PlayerChoice.SAME_DECK;
 			dialog.OpponentLevel = 4;
 
 			Assert.Equal(PlayerChoice.CUSTOM, dialog.PlayerChoice);
 			Assert.Equal(1, dialog.PlayerLevel);
 			Assert.Equal(deck.ToString(), dialog.PlayerDeck.ToString());
-			Assert.Equal(PlayerChoice.SAME_DECK, dialog.OpponenChoice);
+			Assert.Equal(PlayerChoice.SAME_DECK, dialog.OpponentChoice);
 			Assert.Equal(4, dialog.OpponentLevel);
 			Assert.Equal("Custom Game", dialog.Text);
 

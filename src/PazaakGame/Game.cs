@@ -93,22 +93,22 @@ namespace PocketPazaak.PazaakGame {
 		/// set win.
 		/// </summary>
 		private void SetEnd(Player defactoWinPlayer) {
-			Player setWins;
+			Player setWinner;
 			if (defactoWinPlayer == null) {
 				int humanScore = humanPlayer.Score;
 				int computerScore = computerPlayer.Score;
 				if (humanScore <= 20 && (computerScore > 20 || humanScore > computerScore)) {
-					setWins = humanPlayer;
+					setWinner = humanPlayer;
 				} else if (computerScore <= 20 && (humanScore > 20 || computerScore > humanScore)) {
-					setWins = computerPlayer;
+					setWinner = computerPlayer;
 				} else {
-					setWins = null;
+					setWinner = null;
 				}
 			} else {
-				setWins = defactoWinPlayer;
+				setWinner = defactoWinPlayer;
 			}
-			if (setWins != null) {
-				setWins.Wins();
+			if (setWinner != null) {
+				setWinner.Wins();
 			}
 			// The match ends at exactly three set wins. OnSetEnd is not raised for the deciding
 			// set, only OnGameEnd.
@@ -119,7 +119,7 @@ namespace PocketPazaak.PazaakGame {
 				}
 			} else {
 				if (OnSetEnd != null) {
-					OnSetEnd(setWins);
+					OnSetEnd(setWinner);
 				}
 				NextSet();
 			}
@@ -168,10 +168,10 @@ namespace PocketPazaak.PazaakGame {
 		}
 
 		public void NextTurn() {
-			Player hisPlayer = ((turnPlayer == humanPlayer) ? computerPlayer : humanPlayer);
+			Player oppositePlayer = ((turnPlayer == humanPlayer) ? computerPlayer : humanPlayer);
 			// A full table at 20 or under wins. So does a tie against a standing opponent when the
 			// turn player has a tie-breaker.
-			if ((turnPlayer.TableSize == 9 && !(turnPlayer.Score > 20)) || (((turnPlayer.Score == hisPlayer.Score) && hisPlayer.IsStand) && turnPlayer.IsTieBroken)) {
+			if ((turnPlayer.TableSize == 9 && !(turnPlayer.Score > 20)) || (((turnPlayer.Score == oppositePlayer.Score) && oppositePlayer.IsStand) && turnPlayer.IsTieBroken)) {
 				turnPlayer.Stand();
 				SetEnd(turnPlayer);
 			} else if (turnPlayer.Score > 20 || (humanPlayer.IsStand && computerPlayer.IsStand)) {
@@ -202,20 +202,20 @@ namespace PocketPazaak.PazaakGame {
 		/// keeps playing alone, and null means both have stood.
 		/// </summary>
 		private Player NextPlayer() {
-			Player hisPlayer = ((turnPlayer == humanPlayer) ? computerPlayer : humanPlayer);
-			if (hisPlayer.IsStand) {
+			Player oppositePlayer = ((turnPlayer == humanPlayer) ? computerPlayer : humanPlayer);
+			if (oppositePlayer.IsStand) {
 				if (!turnPlayer.IsStand) {
 					return turnPlayer;
 				}
 			} else {
-				return hisPlayer;
+				return oppositePlayer;
 			}
 			return null;
 		}
 
 		private bool computerTurn() {
-			Player hisPlayer = ((turnPlayer == humanPlayer) ? computerPlayer : humanPlayer);
-			return turnPlayer.Play(hisPlayer);
+			Player oppositePlayer = ((turnPlayer == humanPlayer) ? computerPlayer : humanPlayer);
+			return turnPlayer.Play(oppositePlayer);
 		}
 
 		public bool IsStarted {

@@ -33,11 +33,11 @@ namespace PocketPazaak.PazaakGame {
 		/// clone of its own.
 		/// </summary>
 		private static PlayerCard[] RandomCards(int level, int count) {
-			List<PlayerCard> questionableCards = PlayerCardFactory.Instance.GetCardsByLevel(level);
+			List<PlayerCard> candidateCards = PlayerCardFactory.Instance.GetCardsByLevel(level);
 			PlayerCard[] cards = new PlayerCard[count];
 			for (int i = 0; i < count; i++) {
-				int index = rand.Next(questionableCards.Count);
-				cards[i] = questionableCards[index].Clone();
+				int index = rand.Next(candidateCards.Count);
+				cards[i] = candidateCards[index].Clone();
 			}
 
 			return cards;
@@ -78,11 +78,11 @@ namespace PocketPazaak.PazaakGame {
 		public PlayerCard[] Hand {
 			get {
 				PlayerCard[] hand = new PlayerCard[4];
-				List<PlayerCard> questionableCards = new List<PlayerCard>(cards);
+				List<PlayerCard> candidateCards = new List<PlayerCard>(cards);
 				for (int i = 0; i < 4; i++) {
-					int index = rand.Next(questionableCards.Count);
-					hand[i] = questionableCards[index].Clone();
-					questionableCards.RemoveAt(index);
+					int index = rand.Next(candidateCards.Count);
+					hand[i] = candidateCards[index].Clone();
+					candidateCards.RemoveAt(index);
 				}
 
 				return hand;
