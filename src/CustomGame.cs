@@ -8,7 +8,7 @@ namespace PocketPazaak {
     public class CustomGame {
         private SideDeck sidedeck = new SideDeck();
         private PlayerChoice choice = PlayerChoice.RANDOM;
-        private int level = 6;
+        private int level = Card.MAXLEVEL;
         
         public SideDeck Sidedeck {
             get { return sidedeck; }

@@ -485,11 +485,11 @@ namespace PocketPazaak
 		{
 			get
 			{
-				return 6 - this.cbYourRandomLevel.SelectedIndex;
+				return Card.MAXLEVEL - this.cbYourRandomLevel.SelectedIndex;
 			}
 			set
 			{
-				this.cbYourRandomLevel.SelectedIndex = 6 - value;
+				this.cbYourRandomLevel.SelectedIndex = Card.MAXLEVEL - value;
 			}
 		}
 
@@ -497,11 +497,11 @@ namespace PocketPazaak
 		{
 			get
 			{
-				return 6 - this.cbOpponentsRandomLevel.SelectedIndex;
+				return Card.MAXLEVEL - this.cbOpponentsRandomLevel.SelectedIndex;
 			}
 			set
 			{
-				this.cbOpponentsRandomLevel.SelectedIndex = 6 - value;
+				this.cbOpponentsRandomLevel.SelectedIndex = Card.MAXLEVEL - value;
 			}
 		}
 

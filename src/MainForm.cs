@@ -1184,7 +1184,7 @@ namespace PocketPazaak
 					// deck chosen in the dialog.
 					profile.Save();
 
-					game = Game.CreateNewQuickGame(profile.QuickGameSidedeck, 6);
+					game = Game.CreateNewQuickGame(profile.QuickGameSidedeck, Card.MAXLEVEL);
 					game.OpponentName = "G0-T0";
 
 					attachGameListeners();

@@ -8,7 +8,7 @@ namespace PocketPazaak {
 		/// </summary>
 		public static PazaakPlayer GetPlayer(string name) {
 			PazaakPlayer player = new PazaakPlayer(name, 0);
-			player.Deck = PazaakGame.SideDeck.Random("Random", 1);
+			player.Deck = PazaakGame.SideDeck.Random("Random", PazaakGame.Card.MINLEVEL);
 			player.MinWager = 100;
 			player.MaxWager = 10000;
 			return player;

@@ -113,10 +113,10 @@ namespace PocketPazaak {
 				p.CustomGamePlayer.Choice = (PlayerChoice)Enum.Parse(typeof(PlayerChoice), (string)key.GetValue(SAVE_CUSTOM_PLAYER_CHOICE), true);
 				// Saved levels above 6 are capped to 6; lower or negative values pass through
 				// unchanged.
-				p.CustomGamePlayer.Level = Math.Min(6, (int)key.GetValue(SAVE_CUSTOM_PLAYER_LEVEL));
+				p.CustomGamePlayer.Level = Math.Min(Card.MAXLEVEL, (int)key.GetValue(SAVE_CUSTOM_PLAYER_LEVEL));
 				p.CustomGamePlayer.Sidedeck = SideDeck.FromString((string)key.GetValue(SAVE_CUSTOM_PLAYER_DECK));
 				p.CustomGameOpponent.Choice = (PlayerChoice)Enum.Parse(typeof(PlayerChoice), (string)key.GetValue(SAVE_CUSTOM_OPPONENT_CHOICE), true);
-				p.CustomGameOpponent.Level = Math.Min(6, (int)key.GetValue(SAVE_CUSTOM_OPPONENT_LEVEL));
+				p.CustomGameOpponent.Level = Math.Min(Card.MAXLEVEL, (int)key.GetValue(SAVE_CUSTOM_OPPONENT_LEVEL));
 				p.CustomGameOpponent.Sidedeck = SideDeck.FromString((string)key.GetValue(SAVE_CUSTOM_OPPONENT_DECK));
 				p.Locale = PocketPazaak.Locale.Get((string)key.GetValue(SAVE_OPTIONS_LOCALE, "en"));
 				// Any stored number other than 1 reads as off.

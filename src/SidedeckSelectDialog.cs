@@ -173,7 +173,7 @@ namespace PocketPazaak
 				int row = (e.Y - CARDS_LIST_Y0) / CARDS_LIST_CARD_H;
 				// Index 23, the last cell of the 6-by-4 grid, clears the deck instead of adding a
 				// card.
-				if ((col == 5) && (row == (9 - 6)))
+				if ((col == 5) && (row == 3))
 				{
 					sidedeckToSelect.RemoveAll();
 					invalidateSidedeck();

@@ -356,7 +356,7 @@ namespace PocketPazaak.PazaakGame {
 				if (this.Score > 20) {
 					if (oppositePlayer.IsStand) {
 						// At 21, ±1T played as -1 lands exactly on 20.
-						int plusMinus1TIndex = this.hasCardOnHand("{±1T}");
+						int plusMinus1TIndex = this.hasCardOnHand(PlusMinus1TCard.NAME);
 						if (plusMinus1TIndex != -1 && this.score == 21) {
 							playInfo = new PlayInfo(plusMinus1TIndex, 20, -1);
 						}
@@ -388,7 +388,7 @@ namespace PocketPazaak.PazaakGame {
 						// && binds tighter than ||, so 20 alone is enough.
 						if ((availablePlays[0].Score == 20 || availablePlays[0].Score > 17 && failPercentage > 50)) {
 							// Only cards below level 6 are spent on this.
-							if (this.hand[availablePlays[0].Index].Level < 6) {
+							if (this.hand[availablePlays[0].Index].Level < Card.MAXLEVEL) {
 								playInfo = availablePlays[0];
 								lastPlay = true;
 							}
@@ -402,7 +402,7 @@ namespace PocketPazaak.PazaakGame {
 							else {
 								options = availablePlays[availablePlays.Length - 1];
 							}
-							if (options != null && this.hand[options.Index].Level < 6) {
+							if (options != null && this.hand[options.Index].Level < Card.MAXLEVEL) {
 								playInfo = options;
 							}
 						}
@@ -429,7 +429,7 @@ namespace PocketPazaak.PazaakGame {
 
 						}
 						else if (oppositePlayer.Score == 20) {
-							int plusMinus1TIndex = this.hasCardOnHand("{±1T}");
+							int plusMinus1TIndex = this.hasCardOnHand(PlusMinus1TCard.NAME);
 							if (plusMinus1TIndex != -1 && this.score == 19) {
 								playInfo = new PlayInfo(plusMinus1TIndex, 20, 1);
 							}
@@ -453,7 +453,7 @@ namespace PocketPazaak.PazaakGame {
 					else {
 						int failPercentage = this.getFailPercentage(availablePlays[0].Score, availablePlays[0].Index);
 						if ((availablePlays[0].Score == 20 || availablePlays[0].Score > 18 && HandSize > oppositePlayer.HandSize && failPercentage > 50)) {
-							if (this.hand[availablePlays[0].Index].Level < 6) {
+							if (this.hand[availablePlays[0].Index].Level < Card.MAXLEVEL) {
 								playInfo = availablePlays[0];
 								lastPlay = true;
 							}
